@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+[Serializable]
+public class configuration: MonoBehaviour
+{
+    public bool reset;
+    public float t;
+    // Use this for initialization
+    public virtual void Start ()
+    {
+    }
+	
+	// Update is called once per frame
+	public virtual void Update ()
+    {
+
+        Cursor.visible = false;
+        Cursor.lockState = CursorLockMode.Locked;
+        if ( Input.GetKeyDown ( "l" ) )
+        {
+            Time.timeScale = (float)0.2;
+        }
+        if ( Input.GetKeyDown ( "k" ) )
+        {
+            Time.timeScale = (float)1;
+        }
+        if ( Input.GetKeyDown ( "j" ) )
+        {
+            Time.timeScale = (float)2;
+        }
+        if ( Input.GetKeyDown ( KeyCode.F3 ) )
+        {
+            SceneManager.LoadScene(0);
+        }
+        if ( reset == true )
+        {
+            t += Time.deltaTime;
+            if ( t > 7 )
+            {
+                SceneManager.LoadScene ( 0 );
+            }
+        }
+    }
+}
