@@ -43,6 +43,7 @@ namespace UnityEngine {
 				if (g.transform.parent == null)
 					g.destroy();
 			scripts.Clear();
+			Physics.colliders.Clear();
 			doomed.Clear();
 			Physics.touching.Clear();
 			sceneToLoad = null;

@@ -78,6 +78,7 @@ namespace UnityEngine {
 			else if (obj is Component c && !(c is Transform)) {
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
+				Physics.colliders.Remove(c as Collider);
 			}
 		}
 	}
@@ -87,6 +88,8 @@ namespace UnityEngine {
 		bool active = true;
 
 		public string tag = "Untagged";
+		// Layer 2, "Ignore Raycast", is left out of raycasts.
+		public int layer;
 		public Transform transform { get; }
 
 		public GameObject(string name) {
@@ -125,10 +128,13 @@ namespace UnityEngine {
 			components.Add(c);
 			if (c is MonoBehaviour script)
 				Engine.scripts.Add(script);
+			if (c is Collider collider)
+				Physics.colliders.Add(collider);
 			return c;
 		}
 
 		public T GetComponent<T>() where T : class { return components.OfType<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() where T : class { return components.OfType<T>().ToArray(); }
 		// This object always; its children only while active.
 		public T GetComponentInChildren<T>() where T : class { return GetComponentsInChildren<T>().FirstOrDefault(); }
 		public T[] GetComponentsInChildren<T>() where T : class {
@@ -166,6 +172,7 @@ namespace UnityEngine {
 			foreach (Component c in components)
 				c.destroyed = true;
 			Engine.objects.Remove(this);
+			Physics.colliders.RemoveAll(c => c.destroyed);
 		}
 	}
 

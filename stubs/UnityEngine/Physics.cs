@@ -21,7 +21,8 @@ namespace UnityEngine {
 		}
 
 		internal Vector3 min { get { return transform.TransformPoint(center) - size / 2; } }
-		internal Vector3 max { get { return transform.TransformPoint(center) + size / 2; } }
+		internal Vector3 max { get { return min + size; } }
+		internal bool live { get { return enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
@@ -85,14 +86,16 @@ namespace UnityEngine {
 
 	public static class Physics {
 		internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+		internal static readonly List<Collider> colliders = new List<Collider>();
 
-		// The nearest enabled collider of an active object along the ray, triggers too; one that holds the start is not hit.
+		// The nearest enabled collider of an active object along the ray, triggers too but not those on layer 2 ("Ignore
+		// Raycast"); one that holds the start is not hit.
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
 			hitInfo = default;
 			Vector3 dir = direction.normalized;
 			bool found = false;
-			foreach (Collider c in Engine.live<Collider>())
-				if (c.enabled && entry(c.min, c.max, origin, dir, out float t, out Vector3 normal) && t <= maxDistance) {
+			foreach (Collider c in colliders)
+				if (c.gameObject.layer != 2 && c.live && entry(c.min, c.size, origin, dir, out float t, out Vector3 normal) && t <= maxDistance) {
 					maxDistance = t;
 					hitInfo = new RaycastHit(c, origin + dir * t, normal, t);
 					found = true;
@@ -107,13 +110,13 @@ namespace UnityEngine {
 		static float axis(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 
 		// Where a ray from outside enters the box.
-		static bool entry(Vector3 min, Vector3 max, Vector3 origin, Vector3 dir, out float near, out Vector3 normal) {
+		static bool entry(Vector3 min, Vector3 size, Vector3 origin, Vector3 dir, out float near, out Vector3 normal) {
 			float far = float.PositiveInfinity;
 			int face = 0;
 			near = float.NegativeInfinity;
 			normal = Vector3.zero;
 			for (int i = 0; i < 3; i++) {
-				float o = axis(origin, i), d = axis(dir, i), lo = axis(min, i), hi = axis(max, i);
+				float o = axis(origin, i), d = axis(dir, i), lo = axis(min, i), hi = lo + axis(size, i);
 				if (Math.Abs(d) < 1e-8f) {
 					if (o < lo || o > hi)
 						return false;
@@ -134,11 +137,10 @@ namespace UnityEngine {
 		// Bodies move; then each pair of enabled colliders of different roots, one a trigger at least, that overlap now
 		// and did not before: each side, and the body it is attached to, gets OnTriggerEnter with the other's collider.
 		internal static void step() {
-			List<Collider> colliders = Engine.live<Collider>().Where(c => c.enabled).ToList();
-			List<Collider> solids = colliders.Where(c => !c.isTrigger).ToList();
+			List<Collider> solids = colliders.Where(c => !c.isTrigger && c.live).ToList();
 			foreach (Rigidbody body in Engine.live<Rigidbody>())
 				body.step(solids);
-			var boxes = colliders.Select(c => (c, min: c.min, max: c.max, root: root(c.transform))).ToList();
+			var boxes = colliders.Where(c => c.live).Select(c => (c, min: c.min, max: c.max, root: root(c.transform))).ToList();
 			var entered = new List<(Collider, Collider)>();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < boxes.Count; i++)
