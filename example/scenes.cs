@@ -67,10 +67,10 @@ public static class scenes {
 		return c;
 	}
 
-	// The floor along the whole route (top at y 0), a wall block and a low overhang near the start.
+	// The floor along the whole route (top at y 0), a thin wall and a low overhang near the start.
 	static void scenery() {
 		box(make("Floor", null, 0, -0.5f, 195, "Scenario/Floor"), 60, 1, 450);
-		box(make("Wall", null, -7, 1.5f, 4.5f, "Scenario/Scenario"), 4, 3, 1);
+		box(make("Wall", null, -7, 1.5f, 4.5f, "Scenario/Scenario"), 4, 3, 0.1f);
 		box(make("Overhang", null, 7, 1.4f, 4.5f, "Scenario/Scenario"), 4, 0.2f, 3);
 	}
 
@@ -107,7 +107,7 @@ public static class scenes {
 		Rigidbody body = a.AddComponent<Rigidbody>();
 		body.mass = 2;
 		body.constraints = RigidbodyConstraints.FreezeAll;
-		box(make("(arrow hitbox)", a, 0, 0, 0, tag), 0.3f, 0.3f, 0.3f, 0, true, false);
+		box(make("(arrow hitbox)", a, 0, 0, 0, tag), 0.6f, 0.6f, 0.6f, 0, true, false);
 		return a;
 	}
 
@@ -156,7 +156,7 @@ public static class scenes {
 		GameObject bag = make("Arrow bag", quiver, 0, 0, 0);
 		for (int i = 1; i <= 16; i++)
 			make("Arrow" + i, bag, 0, 0, 0);
-		make("Mesh", p, 0, 0, 0).AddComponent<Renderer>().materials = new[] { new Material(Shader.Find("Toon/Lit")) };
+		make("Mesh", p, 0, 0, 0).AddComponent<Renderer>().materials = new[] { new Material(Shader.Find("Toon/Lit")) { name = "Body" } };
 		return p;
 	}
 
@@ -239,7 +239,7 @@ public static class scenes {
 		box(pole, 0.2f, 0.2f, 1.6f, 0, true, false);
 		pole.AddComponent<polePunisher>();
 		GameObject hammer = make("Hammer", pole, 0, 0, 0.9f, "Weapon/NPC/Hammer");
-		box(hammer, 0.5f, 0.5f, 0.5f, 0, true, false);
+		box(hammer, 0.5f, 0.3f, 0.3f, 0, true, false);
 		hammer.AddComponent<weaponPunisher>();
 		GameObject hand = make("(hand hitbox)", g, 0, 1.2f, 0.8f);
 		box(hand, 0.6f, 0.6f, 0.6f, 0, true, false);

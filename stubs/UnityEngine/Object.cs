@@ -26,6 +26,7 @@ namespace UnityEngine {
 			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			var copies = new Dictionary<Object, Object>();
 			GameObject copy = copyTree(source, null, copies);
+			copy.name += "(Clone)";
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
 			foreach (Object c in copies.Values)
