@@ -19,6 +19,7 @@ public class effectTests : level {
 		right.name = "right";
 		run("event NPC0 Footstep 0");
 		Assert.Equal(new Vector3(-0.15f, 0, 25), GameObject.Find("Footprint(Clone)").transform.position);
+		Assert.Equal(180, GameObject.Find("Footprint(Clone)").transform.eulerAngles.y, 1);
 		run("wait 1490");
 		Assert.True(left);
 		run("wait 20");

@@ -150,6 +150,7 @@ public class enemyTests : level {
 	public void playerGuardBreaksOnLowStamina() {
 		run("press R", "wait 1", "release", "event Player activeMelee 0", "press Mouse1", "wait 1", "state Player 1 \"Skeleton|sword block\"", "at Player 0 0 98.5");
 		waitFor(() => npc1.activeAtk != string.Empty);
+		run("event Player lessStamina atk1b");
 		bool broken = false;
 		for (int hit = 0; hit < 10 && !broken; hit++) {
 			Vector3 blade = at("NPC1/Blade");

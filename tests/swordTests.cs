@@ -80,7 +80,7 @@ public class swordTests : level {
 	}
 
 	// A blocking swordsman loses stamina by the kind of blow and its guard breaks when the stamina left is no more
-	// than the blow takes.
+	// than the blow takes; a blocking Punisher loses stamina too.
 	[Fact]
 	public void guardBreaksOnLowStamina() {
 		draw();
@@ -96,6 +96,9 @@ public class swordTests : level {
 		Assert.True(npc.animator.GetBool("stun atk"));
 		Assert.True(npc.blockDelay < 0);
 		Assert.Equal(230, npc.HP);
+		run("at Player 0 0 317.8", "state Punisher 1 \"Skeleton|greatsword block\"", "wait 1", "event Player damageOn", "wait 1", "event Player damageOff");
+		Assert.Equal(340, get<Punisher>("Punisher").Stamina, 0);
+		Assert.Equal(690, get<Punisher>("Punisher").HP);
 	}
 
 	// Job 9: armed, LMB close behind an unaware enemy backstabs it: the player goes to its [backstab posi] facing it
