@@ -26,8 +26,8 @@ namespace UnityEngine {
 		Dictionary<int, float> weights = new Dictionary<int, float>();
 		Dictionary<int, (string name, float time)> states = new Dictionary<int, (string, float)>();
 
-		public Vector3 lookAtPosition { get; private set; }
-		public float lookAtWeight { get; private set; }
+		internal Vector3 lookAtPosition { get; private set; }
+		internal float lookAtWeight { get; private set; }
 
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }

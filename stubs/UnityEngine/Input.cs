@@ -21,11 +21,9 @@ namespace UnityEngine {
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		// In the frame after it is released.
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(code(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(code(name)); }
-		public static bool GetKeyUp(string name) { return GetKeyUp(code(name)); }
 
-		// Unity's names: "r", "1", "space".
+		// Unity's names: "r", "1", "l".
 		static KeyCode code(string name) {
 			return name.Length == 1 && char.IsDigit(name[0]) ? KeyCode.Alpha0 + (name[0] - '0') : Enum.Parse<KeyCode>(name, true);
 		}

@@ -159,7 +159,6 @@ namespace UnityEngine {
 		}
 
 		public void SendMessage(string methodName) { Engine.message(this, methodName, null); }
-		public void SendMessage(string methodName, object value) { Engine.message(this, methodName, value); }
 
 		// Active objects only; a path such as "Canvas/HP bar" walks down from an object of the first name.
 		public static GameObject Find(string name) { return Engine.Find(name, false); }
@@ -189,7 +188,6 @@ namespace UnityEngine {
 		public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 		// To this object, then each parent up to the root.
 		public void SendMessageUpwards(string methodName) {
 			for (Transform t = transform; t != null; t = t.parent)
