@@ -69,7 +69,7 @@ public class host {
 		catch (KeyNotFoundException e) {
 			output.WriteLine(e.Message);
 		}
-		catch (Exception e) when (e is FormatException || e is ArgumentException || e is ArgumentOutOfRangeException || e is NullReferenceException) {
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException) {
 			output.WriteLine("cannot read: " + line);
 		}
 	}
