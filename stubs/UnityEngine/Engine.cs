@@ -43,7 +43,6 @@ namespace UnityEngine {
 				if (g.transform.parent == null)
 					g.destroy();
 			scripts.Clear();
-			Physics.colliders.Clear();
 			doomed.Clear();
 			Physics.touching.Clear();
 			sceneToLoad = null;
