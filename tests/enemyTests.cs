@@ -143,9 +143,9 @@ public class enemyTests : level {
 	// What the player lost of its full HP, leaving out the 10 that it may have got back in this very frame.
 	static float lost() { return 230 - player.HP + (player.HPreg == 0 ? 10 : 0); }
 
-	// Blocking, the player loses stamina by the kind of the swordsman's blow, and its guard breaks when the stamina
-	// left is no more than the blow takes; the Punisher's pole knocks down a player blocking on low stamina, and its
-	// hammer drains a block by its attack.
+	// Blocking at fighting range, the player loses stamina, not HP, by the kind of the swordsman's blow, and its guard
+	// breaks when the stamina left is no more than the blow takes; the Punisher's pole knocks down a player blocking
+	// on low stamina, and its hammer drains a block by its attack.
 	[Fact]
 	public void playerGuardBreaksOnLowStamina() {
 		run("press R", "wait 1", "release", "event Player activeMelee 0", "press Mouse1", "wait 1", "state Player 1 \"Skeleton|sword block\"", "at Player 0 0 98.5");
@@ -153,8 +153,7 @@ public class enemyTests : level {
 		run("event Player lessStamina atk1b");
 		bool broken = false;
 		for (int hit = 0; hit < 10 && !broken; hit++) {
-			Vector3 blade = at("NPC1/Blade");
-			run(FormattableString.Invariant($"at Player {blade.x} 0 {blade.z - 1.2f}"));
+			inFront("NPC1", 0.9f);
 			float before = player.Stamina;
 			string kind = npc1.activeAtk;
 			float resist = kind == "atk2b" ? 40 : kind == "atk3" ? 30 : 20;
@@ -168,7 +167,8 @@ public class enemyTests : level {
 		Assert.True(combat.blockDelay < 0);
 		Assert.False(animator("Player").GetBool("block"));
 
-		run("at Player 0 0 317.275", "event Punisher damageOn", "wait 1", "event Punisher damageOff");
+		inFront("Punisher", 0.9f);
+		run("event Punisher damageOn", "wait 1", "event Punisher damageOff");
 		Assert.True(animator("Player").GetBool("stun dmg down"));
 		Assert.InRange(lost(), 10, 19);
 		run("event NPC1 specialAtkDamage", "wait 100", "press F1 F2", "wait 1", "release F1 F2", "at Player 0 0 318");

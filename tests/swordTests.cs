@@ -79,13 +79,13 @@ public class swordTests : level {
 		return enemy == "NPC1" ? get<NPC>(enemy).HP : enemy == "Archer0" ? get<Archer>(enemy).HP : get<Punisher>(enemy).HP;
 	}
 
-	// A blocking swordsman loses stamina by the kind of blow and its guard breaks when the stamina left is no more
-	// than the blow takes; a blocking Punisher loses stamina too.
+	// At fighting range, a blocking swordsman loses stamina, not HP, by the kind of blow and its guard breaks when
+	// the stamina left is no more than the blow takes; a blocking Punisher loses stamina too.
 	[Fact]
 	public void guardBreaksOnLowStamina() {
 		draw();
 		NPC npc = get<NPC>("NPC1");
-		run("at Player 0 0 97.95", "state NPC1 1 \"Skeleton|sword block\"", "wait 1", "press Mouse0", "wait 1", "release");
+		run("at Player 0 0 99.1", "state NPC1 1 \"Skeleton|sword block\"", "wait 1", "press Mouse0", "wait 1", "release");
 		for (int hit = 1; hit <= 6; hit++) {
 			run("at NPC1 0 0 100", "wait 1");
 			Assert.True(npc.blockHitbox.enabled);
@@ -96,7 +96,7 @@ public class swordTests : level {
 		Assert.True(npc.animator.GetBool("stun atk"));
 		Assert.True(npc.blockDelay < 0);
 		Assert.Equal(230, npc.HP);
-		run("at Player 0 0 317.8", "state Punisher 1 \"Skeleton|greatsword block\"", "wait 1", "event Player damageOn", "wait 1", "event Player damageOff");
+		run("at Player 0 0 319.1", "state Punisher 1 \"Skeleton|greatsword block\"", "wait 1", "event Player damageOn", "wait 1", "event Player damageOff");
 		Assert.Equal(340, get<Punisher>("Punisher").Stamina, 0);
 		Assert.Equal(690, get<Punisher>("Punisher").HP);
 	}

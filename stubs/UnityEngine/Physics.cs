@@ -22,7 +22,7 @@ namespace UnityEngine {
 
 		internal Vector3 min { get { return transform.TransformPoint(center) - size / 2; } }
 		internal Vector3 max { get { return min + size; } }
-		internal bool live { get { return enabled && gameObject.activeInHierarchy; } }
+		internal bool live { get { return enabled && !destroyed && gameObject.activeInHierarchy; } }
 	}
 
 	public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
@@ -87,6 +87,8 @@ namespace UnityEngine {
 	public static class Physics {
 		internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 		internal static readonly List<Collider> colliders = new List<Collider>();
+		// The colliders live at the last step: one not among them was switched on (or its object made active) since.
+		static HashSet<Collider> wasLive = new HashSet<Collider>();
 
 		// The nearest enabled collider of an active object along the ray, triggers too but not those on layer 2 ("Ignore
 		// Raycast"); one that holds the start is not hit.
@@ -136,6 +138,8 @@ namespace UnityEngine {
 
 		// Bodies move; then each pair of enabled colliders of different roots, one a trigger at least, that overlap now
 		// and did not before: each side, and the body it is attached to, gets OnTriggerEnter with the other's collider.
+		// The pairs of a collider switched on in this step go nearest its own root first (a swung blade meets the block
+		// in front before the body), and a pair that a message has switched off by its turn gets nothing.
 		internal static void step() {
 			List<Collider> solids = colliders.Where(c => !c.isTrigger && c.live).ToList();
 			foreach (Rigidbody body in Engine.live<Rigidbody>())
@@ -156,10 +160,23 @@ namespace UnityEngine {
 				}
 			touching.Clear();
 			touching.UnionWith(now);
-			foreach (var (a, b) in entered) {
-				tell(a, b);
-				tell(b, a);
-			}
+			foreach (var (a, b) in entered.OrderBy(p => reach(p.Item1, p.Item2)))
+				if (a.live && b.live) {
+					tell(a, b);
+					tell(b, a);
+				}
+			wasLive = new HashSet<Collider>(boxes.Select(x => x.c));
+		}
+
+		// How far across the ground the other collider stands from the root of the one switched on in this step; 0 when
+		// neither was.
+		static float reach(Collider a, Collider b) {
+			if (wasLive.Contains(a))
+				(a, b) = (b, a);
+			if (wasLive.Contains(a))
+				return 0;
+			Vector3 d = (b.min + b.max) / 2 - root(a.transform).position;
+			return new Vector3(d.x, 0, d.z).magnitude;
 		}
 
 		static Transform root(Transform t) { return t.parent == null ? t : root(t.parent); }
