@@ -161,6 +161,7 @@ public static class scenes {
 	}
 
 	// The camera rig turns about the orbit point; its points stand behind it (default) and over the shoulder (combat).
+	// The combat pivot hangs under the orbit point, which turns with the player's yaw only: cam pitches it itself.
 	static void cameraRig(GameObject player) {
 		GameObject rig = make("Main Camera", null, 0, 1.6f, 0, "MainCamera");
 		cam c = rig.AddComponent<cam>();
@@ -171,7 +172,7 @@ public static class scenes {
 		GameObject home = make("(default posi)", rig, 0, 0.4f, -3.5f), homeCombat = make("(default posi combat)", rig, 0.6f, 0.2f, -2);
 		c.camPosis = new[] { posi, posiCombat };
 		c.defaultPosition = new[] { home.transform, homeCombat.transform };
-		GameObject pivot = make("(combat pivot)", rig, 0, 0, 0);
+		GameObject pivot = make("(combat pivot)", c.camOrbPosi, 0, 0, 0);
 		c.combatPoint = new[] { pivot.transform, make("(combat look)", pivot, 0, 0, 10).transform, make("(combat aim)", pivot, 0.5f, 0.1f, -1.2f).transform };
 		c.defaultPosiSafe = new[] { make("(safe default)", rig, 0, 0.4f, -3.5f).transform, make("(safe near)", rig, 0, 0.3f, -2).transform,
 			make("(safe far)", rig, 0, 0.6f, -5.5f).transform, make("(safe combat)", rig, 0.6f, 0.2f, -2).transform };

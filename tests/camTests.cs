@@ -5,7 +5,7 @@ public class camTests : level {
 	static cam rig { get { return get<cam>("Main Camera"); } }
 
 	// Job 6: the camera follows the orbit point, the mouse orbits it (pitch clamped), MMB puts it behind the player,
-	// the wheel moves its default point, and armed it goes over the shoulder.
+	// the wheel moves its default point, and armed it goes over the shoulder, looking as far down as it pitches.
 	[Fact]
 	public void followOrbitResetScrollAndCombat() {
 		run("at Player 2 0 10", "wait 1");
@@ -25,6 +25,9 @@ public class camTests : level {
 		Assert.True(Vector3.Distance(rig.defaultPosition[0].position, rig.defaultPosiSafe[1].position) < near - 0.1f);
 		run("event Player activeMelee 0", "wait 50");
 		Assert.True(Vector3.Distance(rig.camGO.transform.position, rig.camPosis[1].transform.position) < 0.05f);
+		run("axis \"Mouse Y\" -1", "wait 5", "axis \"Mouse Y\" 0");
+		Vector3 look = rig.combatPoint[1].position - at("Main Camera");
+		Assert.Equal(rig.rotV3.x, System.MathF.Atan2(-look.y, look.z) * 180 / System.MathF.PI, 1);
 	}
 
 	// Scenery between the camera and the player pulls the camera in, and close up the player's materials turn
