@@ -67,11 +67,13 @@ public static class scenes {
 		return c;
 	}
 
-	// The floor along the whole route (top at y 0), a thin wall and a low overhang near the start.
+	// The floor along the whole route (top at y 0), a thin wall and a low overhang near the start, and behind it, off
+	// the route, a low wall block that a jump lands on.
 	static void scenery() {
 		box(make("Floor", null, 0, -0.5f, 195, "Scenario/Floor"), 60, 1, 450);
 		box(make("Wall", null, -7, 1.5f, 4.5f, "Scenario/Scenario"), 4, 3, 0.1f);
 		box(make("Overhang", null, 7, 1.4f, 4.5f, "Scenario/Scenario"), 4, 0.2f, 3);
+		box(make("Low wall", null, 4, 0.2f, -3, "Scenario/Wall"), 2, 0.4f, 2);
 	}
 
 	// The HUD, the objective and tutorial texts, and the inactive quick-time panel, which it returns.

@@ -2,8 +2,8 @@ using UnityEngine;
 using Xunit;
 
 public class effectTests : level {
-	// Job 18: a footstep leaves a footprint on the floor under that foot, turned against the walker, the right one
-	// mirrored; each goes after 30 s. The swordsmen leave them too.
+	// Job 18: a footstep leaves a footprint on the floor or a wall under that foot, turned against the walker, the
+	// right one mirrored; each goes after 30 s. The swordsmen leave them too.
 	[Fact]
 	public void footprints() {
 		run("at Player 2 0 6", "wait 1", "event Player Footstep 0");
@@ -17,6 +17,9 @@ public class effectTests : level {
 		Assert.Equal(new Vector3(2.15f, 0, 6), right.transform.position);
 		Assert.Equal(-1, right.transform.localScale.x);
 		right.name = "right";
+		run("at Player 4 0.4 -3", "wait 1", "event Player Footstep 0");
+		Assert.Equal(new Vector3(3.85f, 0.4f, -3), GameObject.Find("Footprint(Clone)").transform.position);
+		GameObject.Find("Footprint(Clone)").name = "on the wall";
 		run("event NPC0 Footstep 0");
 		Assert.Equal(new Vector3(-0.15f, 0, 25), GameObject.Find("Footprint(Clone)").transform.position);
 		Assert.Equal(180, GameObject.Find("Footprint(Clone)").transform.eulerAngles.y, 1);
