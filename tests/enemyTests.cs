@@ -144,12 +144,16 @@ public class enemyTests : level {
 	static float lost() { return 230 - player.HP + (player.HPreg == 0 ? 10 : 0); }
 
 	// Blocking at fighting range, the player loses stamina, not HP, by the kind of the swordsman's blow, and its guard
-	// breaks when the stamina left is no more than the blow takes; the Punisher's pole knocks down a player blocking
-	// on low stamina, and its hammer drains a block by its attack.
+	// breaks when the stamina left is no more than the blow takes; the swordsman's hammer blow pushes it back; the
+	// Punisher's pole knocks down a player blocking on low stamina, and its hammer drains a block by its attack.
 	[Fact]
 	public void playerGuardBreaksOnLowStamina() {
 		run("press R", "wait 1", "release", "event Player activeMelee 0", "press Mouse1", "wait 1", "state Player 1 \"Skeleton|sword block\"", "at Player 0 0 98.5");
-		waitFor(() => npc1.activeAtk != string.Empty);
+		waitFor(() => npc1.activeAtk == "atk3");
+		inFront("NPC1", 0.9f);
+		Vector3 start = at("Player");
+		run("event NPC1 damageOn", "wait 1", "event NPC1 damageOff", "wait 1");
+		Assert.Equal(0.08f, Vector3.Distance(at("Player"), start), 2);
 		run("event Player lessStamina atk1b");
 		bool broken = false;
 		for (int hit = 0; hit < 10 && !broken; hit++) {

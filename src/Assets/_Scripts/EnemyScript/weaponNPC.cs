@@ -96,7 +96,7 @@ public class weaponNPC : MonoBehaviour
             dmgResist = 30;
 
             //stun distance - force
-            GetComponentInParent<Rigidbody>().AddForce(-GetComponentInParent<Rigidbody>().transform.forward * 400);
+            other.GetComponentInParent<Rigidbody>().AddForce(-other.GetComponentInParent<Rigidbody>().transform.forward * 400);
         }
 
     }
