@@ -541,7 +541,7 @@ public class Player : MonoBehaviour
 			case 1:
 				if(Physics.Raycast(walkPoint.position, walkPoint.forward, out rayHit, 0.5f))
 					movOnAir = 0;
-				
+				else
 				rb.MovePosition(transform.position + moveSpeed*transform.forward);
 			break;
 			
