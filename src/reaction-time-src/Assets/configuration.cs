@@ -21,15 +21,15 @@ public class configuration: MonoBehaviour
         Cursor.lockState = CursorLockMode.Locked;
         if ( Input.GetKeyDown ( "l" ) )
         {
-            Time.timeScale = (float)0.2;
+            Time.timeScale = 0.2f;
         }
         if ( Input.GetKeyDown ( "k" ) )
         {
-            Time.timeScale = (float)1;
+            Time.timeScale = 1;
         }
         if ( Input.GetKeyDown ( "j" ) )
         {
-            Time.timeScale = (float)2;
+            Time.timeScale = 2;
         }
         if ( Input.GetKeyDown ( KeyCode.F3 ) )
         {

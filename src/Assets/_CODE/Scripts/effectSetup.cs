@@ -25,7 +25,7 @@ public class effectSetup : MonoBehaviour
 	{
 		if (side == 0) {
 			if (Physics.Raycast(foot[0].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Wall" || Physics.Raycast(foot[0].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Floor") {
-				footprintGO = (GameObject)Instantiate(footprintPF, hit.point, foot[0].rotation);
+				footprintGO = Instantiate(footprintPF, hit.point, foot[0].rotation);
 				footprintGO.transform.rotation = Quaternion.FromToRotation(footprintPF.transform.up, hit.normal);
 				Vector3 angles = footprintGO.transform.eulerAngles;
 				angles.y = transform.eulerAngles.y - 180;
@@ -34,7 +34,7 @@ public class effectSetup : MonoBehaviour
 			}
 		} else {
 			if (Physics.Raycast(foot[1].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Wall" || Physics.Raycast(foot[1].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Floor") {
-				footprintGO = (GameObject)Instantiate(footprintPF, hit.point, foot[1].rotation);
+				footprintGO = Instantiate(footprintPF, hit.point, foot[1].rotation);
 				footprintGO.transform.rotation = Quaternion.FromToRotation(footprintPF.transform.up, hit.normal);
 				Vector3 angles = footprintGO.transform.eulerAngles;
 				angles.y = transform.eulerAngles.y - 180;

@@ -254,7 +254,7 @@ public class Archer : MonoBehaviour {
 	}
 
 	public virtual void getArrow(){
-		arrowGO = Instantiate (arrowPF, arrowPosi.position, arrowPosi.rotation) as GameObject;
+		arrowGO = Instantiate (arrowPF, arrowPosi.position, arrowPosi.rotation);
 		arrowGO.transform.parent = arrowPosi;
 	}
 
