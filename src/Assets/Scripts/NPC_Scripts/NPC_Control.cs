@@ -99,12 +99,12 @@ public class NPC : MonoBehaviour
 
         if (staminaFlag == false)
         {
-            Stamina = Stamina + (10) * Time.deltaTime;
+            Stamina += 10 * Time.deltaTime;
         }
 
         if (staminaFlag == true && animator.GetCurrentAnimatorStateInfo(0).IsName("Skeleton|sprint") == false)
         {
-            staminaDelay += 1 * Time.deltaTime;
+            staminaDelay += Time.deltaTime;
 
             if (staminaDelay > 1.5)
             {
@@ -119,7 +119,7 @@ public class NPC : MonoBehaviour
 
         if (sprintFlag == true)
         {
-            sprintDelay += 1 * Time.deltaTime;
+            sprintDelay += Time.deltaTime;
 
             if (sprintDelay > 3)
             {
@@ -149,13 +149,13 @@ public class NPC : MonoBehaviour
         }
         else if ( blockDelay < 0)
         {
-            blockDelay = blockDelay + 1 * Time.deltaTime;
+            blockDelay += Time.deltaTime;
         }
         //Special Attacks
         if (spAtkFlag == true)
         {
             animator.SetLayerWeight(1, Mathf.Lerp(animator.GetLayerWeight(1), 0, 5 * Time.deltaTime));
-            spAtkDelay += 1 * Time.deltaTime;
+            spAtkDelay += Time.deltaTime;
             if (spAtkDelay >= 0)
             {
                 animator.SetBool("specialAtk", false);
@@ -170,7 +170,7 @@ public class NPC : MonoBehaviour
         if (playerDist.x < 40 && playerDist.x > -40 && playerDist.z < 40 && playerDist.z > -40 && playerGO.GetComponent<Player>().HP > 0)
         {
             lookPoint = Quaternion.LookRotation(playerDist);
-            angleDist = (transform.eulerAngles.y - lookPoint.eulerAngles.y);
+            angleDist = transform.eulerAngles.y - lookPoint.eulerAngles.y;
             if (angleDist > 360)
             {
                 angleDist -= 360;
@@ -211,12 +211,12 @@ public class NPC : MonoBehaviour
             slerpRot = Quaternion.Slerp(transform.rotation, lookPoint, 3 * Time.deltaTime);
             slerpRot = Quaternion.Euler(0, slerpRot.eulerAngles.y, 0);
             transform.rotation = slerpRot;
-            changeActTime += 1 * Time.deltaTime;
+            changeActTime += Time.deltaTime;
 
             if (playerDist.x > 5 || playerDist.x < -5 || playerDist.z > 5 || playerDist.z < -5)
             {
                 agent.SetDestination(playerGO.transform.position);
-                runningTime += 1 * Time.deltaTime;
+                runningTime += Time.deltaTime;
                 if (animator.GetFloat("Strafe") != 0)
                 {
                     animator.SetFloat("Strafe", Mathf.Lerp(animator.GetFloat("Strafe"), 0, 5 * Time.deltaTime));
@@ -408,7 +408,7 @@ public class NPC : MonoBehaviour
                 animator.SetFloat("multiplier", Mathf.Lerp(animator.GetFloat("multiplier"), 1, 5 * Time.deltaTime));
                 animator.SetLayerWeight(1, Mathf.Lerp(animator.GetLayerWeight(1), 1, 5 * Time.deltaTime));
                 agent.SetDestination(transform.position);
-                delayAct += 1 * Time.deltaTime;
+                delayAct += Time.deltaTime;
                 if (enableAtk == false && Stamina > 20)
                 {
                     if (animator.GetCurrentAnimatorStateInfo(1).IsName("Skeleton|stun atk") == false)
@@ -503,7 +503,7 @@ public class NPC : MonoBehaviour
             }
             if (delayAct < randomStudyTime)
             {
-                delayAct += 1 * Time.deltaTime;
+                delayAct += Time.deltaTime;
             }
             else
             {
@@ -513,8 +513,8 @@ public class NPC : MonoBehaviour
         }
         if(playerDist.x < 3 && playerDist.x > -3 && playerDist.z < 3 && playerDist.z > -3)
         {
-            delayReact += 1 * Time.deltaTime;
-            atkReactTime += 1 * Time.deltaTime;
+            delayReact += Time.deltaTime;
+            atkReactTime += Time.deltaTime;
 
             if (delayReact > 3)
             {
@@ -570,6 +570,6 @@ public class NPC : MonoBehaviour
 
     public virtual void specialAtkDamage()
     {
-        HP = HP - HP;
+        HP -= HP;
     }
 }

@@ -56,7 +56,7 @@ public class weaponNPC : MonoBehaviour
         if (GetComponentInParent<NPC>().activeAtk == "atk1" || GetComponentInParent<NPC>().activeAtk == "atk1b")
         {
             activeSP = (int)other.GetComponentInParent<Player>().Stamina;
-            other.GetComponentInParent<Player>().Stamina = other.GetComponentInParent<Player>().Stamina - 20;
+            other.GetComponentInParent<Player>().Stamina -= 20;
 
             //define resist dmg
             dmgResist = 20;
@@ -69,7 +69,7 @@ public class weaponNPC : MonoBehaviour
         if (GetComponentInParent<NPC>().activeAtk == "atk2")
         {
             activeSP = (int)other.GetComponentInParent<Player>().Stamina;
-            other.GetComponentInParent<Player>().Stamina = other.GetComponentInParent<Player>().Stamina - 20;
+            other.GetComponentInParent<Player>().Stamina -= 20;
 
             dmgResist = 20;
 
@@ -80,7 +80,7 @@ public class weaponNPC : MonoBehaviour
         if (GetComponentInParent<NPC>().activeAtk == "atk2b")
         {
             activeSP = (int)other.GetComponentInParent<Player>().Stamina;
-            other.GetComponentInParent<Player>().Stamina = other.GetComponentInParent<Player>().Stamina - 40;
+            other.GetComponentInParent<Player>().Stamina -= 40;
 
             dmgResist = 40;
 
@@ -91,7 +91,7 @@ public class weaponNPC : MonoBehaviour
         if (GetComponentInParent<NPC>().activeAtk == "atk3")
         {
             activeSP = (int)other.GetComponentInParent<Player>().Stamina;
-            other.GetComponentInParent<Player>().Stamina = other.GetComponentInParent<Player>().Stamina - 30;
+            other.GetComponentInParent<Player>().Stamina -= 30;
 
             dmgResist = 30;
 

@@ -12,7 +12,7 @@ public class damageArcher : MonoBehaviour
     {
         if(hitFlag == true)
         {
-            delay += 1 * Time.deltaTime;
+            delay += Time.deltaTime;
 
             if(delay > 0.2f)
             {
@@ -63,27 +63,27 @@ public class damageArcher : MonoBehaviour
                 GetComponentInParent<Archer>().animator.ResetTrigger(GetComponentInParent<Archer>().activeAtk);
             }
             GetComponentInParent<Archer>().animator.SetTrigger("stun dmg");
-            GetComponentInParent<Archer>().HP = GetComponentInParent<Archer>().HP - Random.Range(58,68);
+            GetComponentInParent<Archer>().HP -= Random.Range(58,68);
         }
     }
     public void calculateDamage(Collider other)
     {
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk1" || other.GetComponentInParent<combatSystem>().activeAtk == "atk1b")
         {
-            GetComponentInParent<Archer>().HP = GetComponentInParent<Archer>().HP - Random.Range(60,80);
+            GetComponentInParent<Archer>().HP -= Random.Range(60,80);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2")
         {
-            GetComponentInParent<Archer>().HP = GetComponentInParent<Archer>().HP - Random.Range(80,100);
+            GetComponentInParent<Archer>().HP -= Random.Range(80,100);
             delay = -0.2f;
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2b")
         {
-            GetComponentInParent<Archer>().HP = GetComponentInParent<Archer>().HP - Random.Range(90,110);
+            GetComponentInParent<Archer>().HP -= Random.Range(90,110);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk3")
         {
-            GetComponentInParent<Archer>().HP = GetComponentInParent<Archer>().HP - Random.Range(50,70);
+            GetComponentInParent<Archer>().HP -= Random.Range(50,70);
             delay = -0.2f;
         }
     }

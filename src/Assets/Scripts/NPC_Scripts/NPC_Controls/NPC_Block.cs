@@ -34,28 +34,28 @@ public class blockNPC : MonoBehaviour
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk1" || other.GetComponentInParent<combatSystem>().activeAtk == "atk1b")
         {
             activeSP = (int)GetComponentInParent<NPC>().Stamina;
-            GetComponentInParent<NPC>().Stamina = GetComponentInParent<NPC>().Stamina - 20;
+            GetComponentInParent<NPC>().Stamina -= 20;
             dmgResist = 20;
             GetComponentInParent<Rigidbody>().AddForce(-GetComponentInParent<Rigidbody>().transform.forward * 300);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2")
         {
             activeSP = (int)GetComponentInParent<NPC>().Stamina;
-            GetComponentInParent<NPC>().Stamina = GetComponentInParent<NPC>().Stamina - 20;
+            GetComponentInParent<NPC>().Stamina -= 20;
             dmgResist = 20;
             GetComponentInParent<Rigidbody>().AddForce(-GetComponentInParent<Rigidbody>().transform.forward * 500);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2b")
         {
             activeSP = (int)GetComponentInParent<NPC>().Stamina;
-            GetComponentInParent<NPC>().Stamina = GetComponentInParent<NPC>().Stamina - 40;
+            GetComponentInParent<NPC>().Stamina -= 40;
             dmgResist = 40;
             GetComponentInParent<Rigidbody>().AddForce(-GetComponentInParent<Rigidbody>().transform.forward * 500);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk3")
         {
             activeSP = (int)GetComponentInParent<NPC>().Stamina;
-            GetComponentInParent<NPC>().Stamina = GetComponentInParent<NPC>().Stamina - 30;
+            GetComponentInParent<NPC>().Stamina -= 30;
             dmgResist = 30;
             GetComponentInParent<Rigidbody>().AddForce(-GetComponentInParent<Rigidbody>().transform.forward * 400);
         }

@@ -12,7 +12,7 @@ public class damageNPC : MonoBehaviour
     {
         if (hitFlag == true)
         {
-            delay += 1 * Time.deltaTime;
+            delay += Time.deltaTime;
 
             if (delay > 0.2f)
             {
@@ -51,7 +51,7 @@ public class damageNPC : MonoBehaviour
             {
                 GetComponentInParent<NPC>().animator.ResetTrigger(GetComponentInParent<NPC>().activeAtk);
             }
-            GetComponentInParent<NPC>().HP = GetComponentInParent<NPC>().HP - Random.Range(115, 125);
+            GetComponentInParent<NPC>().HP -= Random.Range(115, 125);
             GetComponentInParent<NPC>().damageOff();
         }
     }
@@ -59,20 +59,20 @@ public class damageNPC : MonoBehaviour
     {
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk1" || other.GetComponentInParent<combatSystem>().activeAtk == "atk1b")
         {
-            GetComponentInParent<NPC>().HP = GetComponentInParent<NPC>().HP - Random.Range(60, 80);
+            GetComponentInParent<NPC>().HP -= Random.Range(60, 80);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2")
         {
-            GetComponentInParent<NPC>().HP = GetComponentInParent<NPC>().HP - Random.Range(80, 100);
+            GetComponentInParent<NPC>().HP -= Random.Range(80, 100);
             delay = -0.2f;
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk2b")
         {
-            GetComponentInParent<NPC>().HP = GetComponentInParent<NPC>().HP - Random.Range(90, 110);
+            GetComponentInParent<NPC>().HP -= Random.Range(90, 110);
         }
         if (other.GetComponentInParent<combatSystem>().activeAtk == "atk3")
         {
-            GetComponentInParent<NPC>().HP = GetComponentInParent<NPC>().HP - Random.Range(50, 70);
+            GetComponentInParent<NPC>().HP -= Random.Range(50, 70);
             delay = -0.2f;
         }
     }
