@@ -151,12 +151,12 @@ public class Punisher : MonoBehaviour
 		StaminaBarRecovery.size = Mathf.Lerp(StaminaBarRecovery.size, Stamina/maxStamina, Time.deltaTime);
 		//recover stamina over time
 		if (staminaFlag == false)
-			Stamina = Stamina + (30 * Time.deltaTime);
+			Stamina += 30 * Time.deltaTime;
 			
 		if (staminaFlag == true)
 			if (animator.GetCurrentAnimatorStateInfo(0).IsName("Skeleton|sprint") == false)
 			{
-				staminaDelay = staminaDelay + Time.deltaTime;
+				staminaDelay += Time.deltaTime;
 				if (staminaDelay > 1.5f)
 				{
 					staminaDelay = 0;
@@ -172,7 +172,7 @@ public class Punisher : MonoBehaviour
 			
 		if (sprintFlag == true)
 		{
-			sprintDelay = sprintDelay + Time.deltaTime;
+			sprintDelay += Time.deltaTime;
 			if (sprintDelay > 3)
 			{
 				sprintDelay = 0;
@@ -209,7 +209,7 @@ public class Punisher : MonoBehaviour
 		
 					
 		else if (blockDelay < 0)
-			blockDelay = blockDelay + Time.deltaTime;
+			blockDelay += Time.deltaTime;
 		
 		
 		
@@ -220,7 +220,7 @@ public class Punisher : MonoBehaviour
 			agent.SetDestination(transform.position);
 			animator.SetLayerWeight(1, Mathf.Lerp(animator.GetLayerWeight(1), 0, 5 * Time.deltaTime));
 			
-			spAtkDelay = spAtkDelay + Time.deltaTime;
+			spAtkDelay += Time.deltaTime;
 			if (spAtkDelay >= 0)
 			{
 				animator.SetBool("specialAtk", false);
@@ -246,8 +246,8 @@ public class Punisher : MonoBehaviour
 			animator.SetBool("block", false);
 			
 			//trava andar e trocar animacao enquanto o player nao ta pertinho
-			animator.SetFloat("Forward", Mathf.Lerp(animator.GetFloat("Forward"), 0, 1 * Time.deltaTime));
-			animator.SetFloat("Strafe", Mathf.Lerp(animator.GetFloat("Strafe"), 0, 1 * Time.deltaTime));
+			animator.SetFloat("Forward", Mathf.Lerp(animator.GetFloat("Forward"), 0, Time.deltaTime));
+			animator.SetFloat("Strafe", Mathf.Lerp(animator.GetFloat("Strafe"), 0, Time.deltaTime));
 		}
 		else
 		{
@@ -256,9 +256,9 @@ public class Punisher : MonoBehaviour
 			angleDist = transform.eulerAngles.y - lookPoint.eulerAngles.y;
 			
 			if (angleDist > 360)
-				angleDist = angleDist - 360;
+				angleDist -= 360;
 			if (angleDist < 0)
-				angleDist = angleDist + 360;
+				angleDist += 360;
 			
 			
 			if ( (angleDist >= 0 && angleDist <= 90) || (angleDist <= 360 && angleDist >= 270) )
@@ -289,14 +289,14 @@ public class Punisher : MonoBehaviour
 			
 			
 			//change action - [First change action is randomized]
-			changeActTime = changeActTime + Time.deltaTime;
+			changeActTime += Time.deltaTime;
 			
 			//------------[go to player]-----------
 			if (playerDist.x > 5 || playerDist.x < -5 || playerDist.z > 5 || playerDist.z < -5) // if for distant move to target
 			{
 				agent.SetDestination(playerGO.transform.position);
 				
-				runningTime = runningTime + Time.deltaTime;
+				runningTime += Time.deltaTime;
 				if (animator.GetFloat("Strafe") != 0)
 					animator.SetFloat("Strafe", Mathf.Lerp(animator.GetFloat("Strafe"), 0, 5 * Time.deltaTime));
 				
@@ -314,7 +314,7 @@ public class Punisher : MonoBehaviour
 					
 					staminaFlag = true;
 						
-					Stamina = Stamina - (40 * Time.deltaTime);
+					Stamina -= 40 * Time.deltaTime;
 					if (animator.GetFloat("Forward") < 1)
 						animator.SetFloat("Forward", Mathf.Lerp(animator.GetFloat("Forward"), 2, 5 * Time.deltaTime));
 						
@@ -405,23 +405,23 @@ public class Punisher : MonoBehaviour
 		{
 			//General moves
 			case "G-atk1":
-			Stamina = Stamina - 30;
+			Stamina -= 30;
 			break;
 			
 			case "G-atk1b":
-			Stamina = Stamina - 30;
+			Stamina -= 30;
 			break;
 			
 			case "G-atk2":
-			Stamina = Stamina - 50;
+			Stamina -= 50;
 			break;
 			
 			case "H-atk3":
-			Stamina = Stamina - 40;
+			Stamina -= 40;
 			break;
 			
 			case "SP-smash down":
-			Stamina = Stamina - 50;
+			Stamina -= 50;
 			break;
 			
 		}
@@ -523,7 +523,7 @@ public class Punisher : MonoBehaviour
 			
 			//delay of act3 //act3 with stamina
 			if (act3Flag == false)
-				act3Delay = act3Delay + Time.deltaTime;
+				act3Delay += Time.deltaTime;
 			
 			if (act3Delay > act3DelayR)
 			{
@@ -561,7 +561,7 @@ public class Punisher : MonoBehaviour
 					
 					staminaFlag = true;
 						
-					Stamina = Stamina - (20 * Time.deltaTime);
+					Stamina -= 20 * Time.deltaTime;
 					animator.SetFloat("Forward", Mathf.Lerp(animator.GetFloat("Forward"), 2, 5 * Time.deltaTime));
 					animator.SetFloat("multiplier", 2);
 				}
@@ -575,7 +575,7 @@ public class Punisher : MonoBehaviour
 				agent.SetDestination(playerGO.transform.position);
 				
 				//atk prepare time
-				delayAct = delayAct + 0.025f;
+				delayAct += 0.025f;
 			}
 			//circle player
 			else
@@ -597,7 +597,7 @@ public class Punisher : MonoBehaviour
 				
 				
 				//	[[ATK]]
-				delayAct = delayAct + Time.deltaTime;
+				delayAct += Time.deltaTime;
 				//randomize choose act1
 				if (enableAtk == false)
 				if (Stamina > 20)
@@ -657,7 +657,7 @@ public class Punisher : MonoBehaviour
 		
 		//delay of act3
 		if (act3Flag == false)
-			act3Delay = act3Delay + Time.deltaTime;
+			act3Delay += Time.deltaTime;
 		
 		if (act3Delay > act3DelayR)
 		{
@@ -736,14 +736,14 @@ public class Punisher : MonoBehaviour
 				unstunable = false;
 			}
 			else
-				delayAct = delayAct + Time.deltaTime;
+				delayAct += Time.deltaTime;
 			
 		}
 		
 		
 		//reaction
-		delayReact = delayReact + Time.deltaTime;
-		atkReactTime = atkReactTime + Time.deltaTime;
+		delayReact += Time.deltaTime;
+		atkReactTime += Time.deltaTime;
 		if (delayReact > 3)
 			selectReactFlag = false;
 		
@@ -844,7 +844,7 @@ public class Punisher : MonoBehaviour
 			}
 			else
 			{
-				delayAct = delayAct + Time.deltaTime;
+				delayAct += Time.deltaTime;
 				if (delayAct > 1.2f)
 				{
 					act3Delay = 0;
@@ -874,6 +874,6 @@ public class Punisher : MonoBehaviour
 	//skill animation
 	public virtual void specialAtkDamage()
 	{
-		HP = HP -HP;
+		HP -= HP;
 	}
 }

@@ -125,10 +125,10 @@ public class Archer : MonoBehaviour {
 			//ballestero tem leque de 180° de visão frontal...
 			angleDist = transform.eulerAngles.y - lookPoint.eulerAngles.y;
 			if (angleDist > 360) {
-				angleDist = angleDist - 360;
+				angleDist -= 360;
 			}
 			if (angleDist < 0) {
-				angleDist = angleDist + 360;
+				angleDist += 360;
 			}
 			if ((angleDist >= 0 && angleDist <= 90) || (angleDist <= 360 && angleDist >= 270)) {
 				seeEnemy = true;
@@ -189,7 +189,7 @@ public class Archer : MonoBehaviour {
 	}
 
 	public virtual void specialAtkDamage(){
-		HP -= (HP);
+		HP -= HP;
 	}
 
 	public virtual void surpriseHit(){
