@@ -29,10 +29,9 @@ public class footprintNPC : MonoBehaviour {
 			if(Physics.Raycast(foot[0].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Wall" || Physics.Raycast(foot[0].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Floor"){
 				footprintGO = Instantiate(footprintPF, hit.point, foot[0].rotation);
 				footprintGO.transform.rotation = Quaternion.FromToRotation(footprintPF.transform.up,hit.normal);
-				float yaw = transform.eulerAngles.y-180;
-				Vector3 v1 = footprintGO.transform.eulerAngles;
-				v1.y = yaw;
-				footprintGO.transform.eulerAngles = v1;
+				Vector3 angles = footprintGO.transform.eulerAngles;
+				angles.y = transform.eulerAngles.y-180;
+				footprintGO.transform.eulerAngles = angles;
 				
 				footprintGO = null;
 			};
@@ -41,15 +40,13 @@ public class footprintNPC : MonoBehaviour {
 			if(Physics.Raycast(foot[1].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Wall" || Physics.Raycast(foot[1].position, -transform.up, out hit, 1) && hit.transform.tag == "Scenario/Floor"){
 				footprintGO = Instantiate(footprintPF, hit.point, foot[1].rotation);
 				footprintGO.transform.rotation = Quaternion.FromToRotation(footprintPF.transform.up,hit.normal);
-				float yaw = transform.eulerAngles.y-180;
-				Vector3 v1 = footprintGO.transform.eulerAngles;
-				v1.y = yaw;
-				footprintGO.transform.eulerAngles = v1;
+				Vector3 angles = footprintGO.transform.eulerAngles;
+				angles.y = transform.eulerAngles.y-180;
+				footprintGO.transform.eulerAngles = angles;
 				
-				yaw = -footprintGO.transform.localScale.x; //equaliza side
-				Vector3 v2 = footprintGO.transform.localScale;
-				v2.x = yaw;
-				footprintGO.transform.localScale = v2;
+				Vector3 scale = footprintGO.transform.localScale;
+				scale.x = -footprintGO.transform.localScale.x; //equaliza side
+				footprintGO.transform.localScale = scale;
 				
 				footprintGO = null;
 			};

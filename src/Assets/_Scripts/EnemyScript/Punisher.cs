@@ -116,22 +116,22 @@ public class Punisher : MonoBehaviour
 		
 		hitbox = weapon.GetComponent<Collider>();
 		
-		Transform[] handsChild = GetComponentsInChildren<Transform>();
+		Transform[] children = GetComponentsInChildren<Transform>();
 		int i;
-		for(i=0; i<handsChild.Length; i++)
+		for(i=0; i<children.Length; i++)
 		{
-			if(handsChild[i].name == "(hand hitbox)")
+			if(children[i].name == "(hand hitbox)")
 			{
-				handHitbox = handsChild[i].gameObject;
+				handHitbox = children[i].gameObject;
 				break;
 			}
 		}
 		
-		for(i=0; i<handsChild.Length; i++)
+		for(i=0; i<children.Length; i++)
 		{
-			if(handsChild[i].name == "(Block collider)")
+			if(children[i].name == "(Block collider)")
 			{
-				blockHitbox = handsChild[i].gameObject.GetComponent<Collider>();
+				blockHitbox = children[i].gameObject.GetComponent<Collider>();
 				break;
 			}
 		}
